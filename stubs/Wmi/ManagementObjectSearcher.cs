@@ -30,7 +30,7 @@ namespace System.Management
 
         public void Dispose() { }
 
-        [DllImport("libc", SetLastError = true)]
+        [DllImport("libc")]
         private static extern long readlink(string path, byte[] buffer, ulong size);
 
         private static string ReadLink(string path)
