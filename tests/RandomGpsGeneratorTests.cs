@@ -2,7 +2,7 @@ using Xunit;
 
 public class RandomGpsGeneratorTests
 {
-    // J7: every point lies within 0.2 km of the centre, and the points are spread, not one point.
+    // Every point lies within 0.2 km of the centre, and the points are spread, not one point.
     [Fact]
     public void PointsLieWithinTheRadiusAndAreSpread()
     {

@@ -23,7 +23,7 @@ public class formListComportsTests : IDisposable
             File.Delete(port);
     }
 
-    // J1: the dialog lists the ports of one or two digits sorted by description, preselects the
+    // The dialog lists the ports of one or two digits sorted by description, preselects the
     // port passed in, takes the entry chosen and closes with OK.
     [Fact]
     public void ListsPortsAndTakesTheChosenOne()

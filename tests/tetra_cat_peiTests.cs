@@ -70,7 +70,6 @@ AT+GCLI?
         }
     }
 
-    // J2
     [Fact]
     public void OpensAndClosesThePortAndReportsABrokenLink()
     {
@@ -91,7 +90,6 @@ AT+GCLI?
         Assert.Equal("TetraCat - Comport ERROR", caption);
     }
 
-    // J3
     [Fact]
     public void ReadsTheIdentity()
     {
@@ -102,7 +100,6 @@ AT+GCLI?
         Assert.Equal("Test Radio\r\nBuild 7", pei.GetAti().Trim());
     }
 
-    // J4
     [Fact]
     public void ReadsTheNetworkStatus()
     {
@@ -112,7 +109,6 @@ AT+GCLI?
         Assert.Equal("V+D (trunked mode operation)", pei.GetOpMode());
     }
 
-    // J5
     [Fact]
     public void ReadsTheGpsPosition()
     {
@@ -120,7 +116,6 @@ AT+GCLI?
         Assert.Equal("51.4344N,6.7623E", pei.GetGps());
     }
 
-    // J6
     [Fact]
     public void ReadsTheCellList()
     {
