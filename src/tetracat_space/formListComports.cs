@@ -13,7 +13,6 @@ namespace tetracat_space
             string portNameString = "";
             string justPortNameString = "";
             string info = "";
-            string actualPort = actual;
             List<KeyValuePair<int, string>> comports = new List<KeyValuePair<int, string>>();
 
             // Matches Plug and Play devices whose name contains "(COM", e.g. "USB Serial Port
@@ -59,7 +58,7 @@ namespace tetracat_space
 
                     // The first five characters, minus the separator dash and spaces, give the
                     // port name, e.g. "COM3 -" becomes "COM3".
-                    if (s.Substring(0, 5).Replace("-", "").Trim() == actualPort)
+                    if (s.Substring(0, 5).Replace("-", "").Trim() == actual)
                     {
                         cbComports.Text = s;
                     }
