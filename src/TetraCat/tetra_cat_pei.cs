@@ -39,7 +39,7 @@ namespace TetraCat
 				RxResetCounter = 0;
 				_serialPort.Open();
 			}
-			catch (Exception e1)
+			catch (Exception)
 			{
 				// On a failed Open the port is dropped, so CheckSerialValid then reports it
 				// invalid.
@@ -82,7 +82,7 @@ namespace TetraCat
 				_serialPort.Write(s);
 				FlagSendActive=false;
 			}
-			catch (Exception e1)
+			catch (Exception)
 			{
 				FlagSendActive = false;
 				Console.Write("Exception - Send " +_serialPort.PortName);
